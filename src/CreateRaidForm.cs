@@ -367,9 +367,9 @@ namespace VeldaNix
                 // an object. Only usable disks are added to the frame.
                 diskFormArray[i] = new DiskForm();
                 totalCapacity = 0;
-                if (diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.PM ||
-                   diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.SSD ||
-                   diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.HDD)
+                if (diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.Pure ||
+                   diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.SingleRaid ||
+                   diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.GlobalSpare)
                 {
                     totalCapacity = commonFunction.GetDiskTotalCapacityGB(controllers[targetControllerIndex].Disk[i]);
                     DiskForm diskForm = new DiskForm();
@@ -544,9 +544,9 @@ namespace VeldaNix
 
             for (i = 0; i < 5; i++)
             {
-                if (diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.PM ||
-                    diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.SSD ||
-                    diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.HDD)
+                if (diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.Pure ||
+                    diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.SingleRaid ||
+                    diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.GlobalSpare)
                 {
                     diskInfoForCreateRaid[i].selected = true;
                     diskFormArray[i].BackColor = SystemColors.GradientActiveCaption;

@@ -33,6 +33,13 @@ namespace VeldaNix
 
         public const int NUMBER_SATA_SMART_ATTRIBUTES = 30;
         public const int NUMBER_NVME_SMART_ATTRIBUTES = 15;
+
+        public class Macro
+        {
+            public const int MAX_CONTROLLER = MAX_CONTROLLER_SUPPORT;
+            public const int MAX_PORT = MAX_DISK_IN_CONTROLLER;
+            public const int MAX_RAID = MAX_RAID_IN_CONTROLLER;
+        }
         #endregion
 
         #region Enum
@@ -49,7 +56,10 @@ namespace VeldaNix
             DiskPortTypeOdd = 0x03,
             DiskPortTypeBad = 0x04,
             DiskPortTypeHost = 0x07,
-            DiskPortTypeOff = 0x06
+            DiskPortTypeOff = 0x06,
+            // A spare (state 3) is local on a RAID port and global on a plain disk port.
+            DiskPortTypeLocalSpare = DiskPortTypeRaid,
+            DiskPortTypeGlobalSpare = DiskPortTypeHdd
         }
 
         public enum EnumDiskPortSpeed
@@ -95,6 +105,7 @@ namespace VeldaNix
 
         public enum EnumRaidPortState
         {
+            RaidStateNull = 0,  //PortState of a RAID slot not in use
             RaidStateBroken = 0,
             RaidStateDegrade = 1,
             RaidStateRebuilding = 2,

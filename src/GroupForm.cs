@@ -358,7 +358,7 @@ namespace VeldaNix
             // manageGroupLabel
             // 
             this.manageGroupLabel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.manageGroupLabel.Enabled = false;
+            this.manageGroupLabel.Enabled = true;
             this.manageGroupLabel.Image = (Image)resources.GetObject("manageGroupLabel.Image");
             this.manageGroupLabel.Location = new Point(166, 11);
             this.manageGroupLabel.Name = "manageGroupLabel";
