@@ -12,6 +12,9 @@ namespace VeldaNix
     /// </summary>
     public class DiskForm : Form
     {
+        private const int TileWidth = 200;
+        private const int IntervalWidth = 8;
+
         public int targetControllerIndex;
         public bool isCreateRaid;
         public CreateRaidForm CreateRaidForm;
@@ -127,9 +130,34 @@ namespace VeldaNix
         }
 
         /// <summary>
-        /// Shows the disk on a port of the controller, with the part its RAID uses.
+        /// Lays out in parent, left to right, the tiles of the ports that shown picks, with the
+        /// part of each disk that its RAID uses. The tiles are made on first use and kept in tiles.
         /// </summary>
-        internal void ShowDisk(DllDefine.Controller controller, CommonFunction.DiskInfoForGUI diskInfo, int width)
+        internal static void ShowDisks(Control parent, DiskForm[] tiles, DllDefine.Controller controller,
+                                       CommonFunction.DiskInfoForGUI[] diskInfoForGUI, Predicate<int> shown)
+        {
+            int x = 0;
+            for (int port = 0; port < tiles.Length; port++)
+            {
+                if (tiles[port] == null)
+                {
+                    tiles[port] = new DiskForm();
+                    tiles[port].TopLevel = false;
+                    parent.Controls.Add(tiles[port]);
+                }
+                if (!shown(port))
+                {
+                    tiles[port].Hide();
+                    continue;
+                }
+                tiles[port].ShowDisk(controller, diskInfoForGUI[port]);
+                tiles[port].Location = new Point(x, 0);
+                tiles[port].Show();
+                x += TileWidth + IntervalWidth;
+            }
+        }
+
+        private void ShowDisk(DllDefine.Controller controller, CommonFunction.DiskInfoForGUI diskInfo)
         {
             CommonFunction commonFunction = new CommonFunction();
             ulong capacity = commonFunction.GetDiskTotalCapacityGB(controller.Disk[diskInfo.diskIndex]);
@@ -142,8 +170,8 @@ namespace VeldaNix
             this.Capacity = capacity;
             this.usedCapacity = used;
             this.unUsedCapacity = capacity - used;
-            this.Width = width;
-            this.ProgressBarWidth = width;
+            this.Width = TileWidth;
+            this.ProgressBarWidth = TileWidth;
             this.Percentage = capacity == 0 ? 0 : (int)(used * 100 / capacity);
             this.DiskType = (CommonFunction.EnumDiskTypeForGUI)diskInfo.diskType;
             this.IsSpare = diskType == CommonFunction.EnumDiskTypeForGUI.LocalSpare || diskType == CommonFunction.EnumDiskTypeForGUI.GlobalSpare;

@@ -13,7 +13,6 @@ namespace VeldaNix
     public class DiskFormFrame : Panel
     {
         private const int IntervalWidth = 8;
-        private const int DiskFormWidth = 200;
 
         private int targetControllerIndex;
         private InitForm initForm;
@@ -54,23 +53,9 @@ namespace VeldaNix
                 commonFunction.ClassifyDiskForGUI(controller.Disk, controller.RAID, ref diskInfoForGUI);
                 bool diskAvailable = commonFunction.GetAvailableDiskCount(diskInfoForGUI) >= 1;
 
-                int x = 0;
-                for (int port = 0; port < DllDefine.Macro.MAX_PORT; port++)
-                {
-                    if (diskFormArray[port] == null)
-                        diskFormArray[port] = (DiskForm)AddTile(new DiskForm());
-                    if (!commonFunction.IsExistDisk(controller.Disk[port]))
-                    {
-                        diskFormArray[port].Hide();
-                        continue;
-                    }
-                    diskFormArray[port].ShowDisk(controller, diskInfoForGUI[port], DiskFormWidth);
-                    diskFormArray[port].Location = new Point(x, 0);
-                    diskFormArray[port].Show();
-                    x += DiskFormWidth + IntervalWidth;
-                }
+                DiskForm.ShowDisks(this, diskFormArray, controller, diskInfoForGUI, port => commonFunction.IsExistDisk(controller.Disk[port]));
 
-                x = 0;
+                int x = 0;
                 for (int raid = 0; raid < DllDefine.Macro.MAX_RAID; raid++)
                 {
                     DllDefine.RaidPort raidPort = controller.RAID[raid];
@@ -81,7 +66,11 @@ namespace VeldaNix
                         continue;
                     }
                     if (groupFormArray[raid] == null)
-                        groupFormArray[raid] = (GroupForm)AddTile(new GroupForm(initForm));
+                    {
+                        groupFormArray[raid] = new GroupForm(initForm);
+                        groupFormArray[raid].TopLevel = false;
+                        this.Controls.Add(groupFormArray[raid]);
+                    }
                     GroupForm groupForm = groupFormArray[raid];
                     groupForm.UpdateAllControllersInfo = controllers;
                     groupForm.UpdateControllerIndex = targetControllerIndex;
@@ -123,14 +112,6 @@ namespace VeldaNix
                 default:
                     return false;
             }
-        }
-
-        private Form AddTile(Form tile)
-        {
-            tile.TopLevel = false;
-            tile.StartPosition = FormStartPosition.Manual;
-            this.Controls.Add(tile);
-            return tile;
         }
 
         private void createRaidBtn_Click(object sender, EventArgs e)

@@ -12,9 +12,6 @@ namespace VeldaNix
     /// </summary>
     public class ManagerRaidForm : Form
     {
-        private const int IntervalWidth = 8;
-        private const int DiskFormWidth = 200;
-
         public DllDefine.RaidVolume[] raidVolume = new DllDefine.RaidVolume[1];
 
         private InitForm initForm;
@@ -102,25 +99,8 @@ namespace VeldaNix
             groupForm.State = raidPort.RAIDStatus;
             groupForm.Show();
 
-            int x = 0;
-            for (int port = 0; port < DllDefine.Macro.MAX_PORT; port++)
-            {
-                if (diskFormArray[port] == null)
-                {
-                    diskFormArray[port] = new DiskForm();
-                    diskFormArray[port].TopLevel = false;
-                    memberDiskFrame.Controls.Add(diskFormArray[port]);
-                }
-                if (diskInfoForGUI[port].diskType != (byte)CommonFunction.EnumDiskTypeForGUI.Raid || diskInfoForGUI[port].groupIndex != targetGroupIndex)
-                {
-                    diskFormArray[port].Hide();
-                    continue;
-                }
-                diskFormArray[port].ShowDisk(controller, diskInfoForGUI[port], DiskFormWidth);
-                diskFormArray[port].Location = new Point(x, 0);
-                diskFormArray[port].Show();
-                x += DiskFormWidth + IntervalWidth;
-            }
+            DiskForm.ShowDisks(memberDiskFrame, diskFormArray, controller, diskInfoForGUI,
+                port => diskInfoForGUI[port].diskType == (byte)CommonFunction.EnumDiskTypeForGUI.Raid && diskInfoForGUI[port].groupIndex == targetGroupIndex);
         }
 
         private void deleteRaidBtn_Click(object sender, EventArgs e)

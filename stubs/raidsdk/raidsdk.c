@@ -237,10 +237,15 @@ static void Load(void)
     fclose(file);
 }
 
+/* Writes device[] to a new file that then takes the device file's place, so that a reader never
+   sees half of it. */
 static void Save(void)
 {
     char a[MODELNAME_LEN + 1], b[MODELNAME_LEN + 1], c[MODELNAME_LEN + 1], d[MODELNAME_LEN + 1];
-    FILE *file = fopen(DevicePath(), "w");
+    char path[4096];
+    FILE *file;
+    snprintf(path, sizeof(path), "%s.new", DevicePath());
+    file = fopen(path, "w");
     if (!file) return;
     fputs(header, file);
     for (int i = 0; i < deviceCount; i++) {
@@ -272,6 +277,7 @@ static void Save(void)
         }
     }
     fclose(file);
+    rename(path, DevicePath());
 }
 
 /* Makes a disk a member (state 2) or a local spare (state 3) of a RAID slot. */

@@ -50,7 +50,12 @@ namespace VeldaNix.Tests
         public string Device
         {
             get { return File.ReadAllText(DevicePath); }
-            set { File.WriteAllText(DevicePath, value); }
+            set
+            {
+                // The stand-in reads the file on every poll: the new text takes its place whole.
+                File.WriteAllText(DevicePath + ".new", value);
+                File.Replace(DevicePath + ".new", DevicePath, null);
+            }
         }
 
         public DiskFormFrame Frame
