@@ -25,7 +25,10 @@ namespace VeldaNix
         private DiskForm[] diskFormArray = new DiskForm[DllDefine.Macro.MAX_PORT];
         private GroupForm[] groupFormArray = new GroupForm[DllDefine.Macro.MAX_RAID];
 
-        private CreateRaidForm createRaidForm = new CreateRaidForm();
+        /// <summary>
+        /// Made on the first click, not at start-up for each of the controller slots.
+        /// </summary>
+        private CreateRaidForm createRaidForm;
         private ProgressBarForm progress = new ProgressBarForm();
         private Button createRaidBtn;
         private BackgroundWorker backgroundWorker1;
@@ -71,19 +74,10 @@ namespace VeldaNix
                         groupFormArray[raid].TopLevel = false;
                         this.Controls.Add(groupFormArray[raid]);
                     }
-                    GroupForm groupForm = groupFormArray[raid];
-                    groupForm.UpdateAllControllersInfo = controllers;
-                    groupForm.UpdateControllerIndex = targetControllerIndex;
-                    groupForm.UpdateGroupIndex = raid;
-                    groupForm.UpdateDiskInfoForGUI = diskInfoForGUI;
-                    groupForm.IsManagerRaid = false;
-                    groupForm.ModelName = raidPort.ModelName;
-                    groupForm.Capacity = commonFunction.GetGroupCapacityGB(raidPort, controller.SectorSize);
-                    groupForm.State = raidPort.RAIDStatus;
-                    groupForm.EnableAddSpare = diskAvailable && CanUseSpare(raidPort);
-                    groupForm.Location = new Point(x, 170);
-                    groupForm.Show();
-                    x += groupForm.Width + IntervalWidth;
+                    groupFormArray[raid].EnableAddSpare = diskAvailable && CanUseSpare(raidPort);
+                    groupFormArray[raid].Location = new Point(x, 170);
+                    ShowGroup(groupFormArray[raid], controllers, targetControllerIndex, raid, diskInfoForGUI, false);
+                    x += groupFormArray[raid].Width + IntervalWidth;
                 }
 
                 createRaidBtn.Enabled = diskAvailable;
@@ -98,6 +92,24 @@ namespace VeldaNix
             groupForm.Percentage = percent;
             groupForm.RebuildDisk = port;
             groupForm.UpdateRebuildPercent();
+        }
+
+        /// <summary>
+        /// Fills and shows a group tile in the order its members ask for: isManagerRaid before State.
+        /// </summary>
+        internal static void ShowGroup(GroupForm groupForm, DllDefine.Controller[] controllers, int controllerIndex, int raid,
+                                       CommonFunction.DiskInfoForGUI[] diskInfoForGUI, bool isManagerRaid)
+        {
+            DllDefine.RaidPort raidPort = controllers[controllerIndex].RAID[raid];
+            groupForm.UpdateAllControllersInfo = controllers;
+            groupForm.UpdateControllerIndex = controllerIndex;
+            groupForm.UpdateGroupIndex = raid;
+            groupForm.UpdateDiskInfoForGUI = diskInfoForGUI;
+            groupForm.IsManagerRaid = isManagerRaid;
+            groupForm.ModelName = raidPort.ModelName;
+            groupForm.Capacity = new CommonFunction().GetGroupCapacityGB(raidPort, controllers[controllerIndex].SectorSize);
+            groupForm.State = raidPort.RAIDStatus;
+            groupForm.Show();
         }
 
         private static bool CanUseSpare(DllDefine.RaidPort raidPort)
@@ -117,6 +129,8 @@ namespace VeldaNix
         private void createRaidBtn_Click(object sender, EventArgs e)
         {
             // The order CreateRaidForm asks for: the disk info comes last, as it lays out the disks.
+            if (createRaidForm == null)
+                createRaidForm = new CreateRaidForm();
             createRaidForm.InitSetting();
             createRaidForm.UpdateControllerInfo = controllers;
             createRaidForm.selectedControllerIndex = targetControllerIndex;

@@ -19,7 +19,6 @@ namespace VeldaNix
         private int targetGroupIndex;
         private DllDefine.Controller[] controllers = new DllDefine.Controller[DllDefine.Macro.MAX_CONTROLLER];
         private CommonFunction.DiskInfoForGUI[] diskInfoForGUI = new CommonFunction.DiskInfoForGUI[DllDefine.Macro.MAX_PORT];
-        private CommonFunction commonFunction = new CommonFunction();
         private StringMapping getStringFunctions = new StringMapping();
         /// <summary>
         /// Made when the dialog is first filled, not in the constructor: GroupForm's constructor
@@ -89,15 +88,7 @@ namespace VeldaNix
                 groupForm.Location = new Point(12, 12);
                 this.Controls.Add(groupForm);
             }
-            groupForm.UpdateAllControllersInfo = controllers;
-            groupForm.UpdateControllerIndex = targetControllerIndex;
-            groupForm.UpdateGroupIndex = targetGroupIndex;
-            groupForm.UpdateDiskInfoForGUI = diskInfoForGUI;
-            groupForm.IsManagerRaid = true;
-            groupForm.ModelName = raidPort.ModelName;
-            groupForm.Capacity = commonFunction.GetGroupCapacityGB(raidPort, controller.SectorSize);
-            groupForm.State = raidPort.RAIDStatus;
-            groupForm.Show();
+            DiskFormFrame.ShowGroup(groupForm, controllers, targetControllerIndex, targetGroupIndex, diskInfoForGUI, true);
 
             DiskForm.ShowDisks(memberDiskFrame, diskFormArray, controller, diskInfoForGUI,
                 port => diskInfoForGUI[port].diskType == (byte)CommonFunction.EnumDiskTypeForGUI.Raid && diskInfoForGUI[port].groupIndex == targetGroupIndex);

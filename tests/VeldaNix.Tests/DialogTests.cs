@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using VeldaNix;
@@ -13,9 +14,9 @@ namespace VeldaNix.Tests
     /// </summary>
     public class DialogTests
     {
-        private static void CreateRaid(Session session, params Func<bool>[] steps)
+        private static List<string> CreateRaid(Session session, params Func<bool>[] steps)
         {
-            Ui.Drive(() => Ui.Find<Button>(session.Frame, "createRaidBtn").PerformClick(), steps);
+            return Ui.Drive(() => Ui.Find<Button>(session.Frame, "createRaidBtn").PerformClick(), steps);
         }
 
         [Fact]
@@ -75,7 +76,7 @@ namespace VeldaNix.Tests
         {
             using (Session session = new Session())
             {
-                var messages = Ui.Drive(() => Ui.Find<Button>(session.Frame, "createRaidBtn").PerformClick(),
+                var messages = CreateRaid(session,
                     Ui.In<CreateRaidForm>(dialog =>
                     {
                         Ui.Find<RadioButton>(dialog, "manualRadioBtn").PerformClick();
