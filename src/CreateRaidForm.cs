@@ -347,9 +347,9 @@ namespace VeldaNix
                 Debug.WriteLine(String.Format("[CreateRaidForm][ShowAvailableDisk] Available disk count is 0, check the CreateRaidErrorMsg.log"));
                 return;
             }
-            // Example with 2 disks in the 1091-pixel frame: 1091 / 2 - 4 = 541 pixels wide, with
-            // forms at x = 0 and x = 549.
-            diskFormWidth = (availableDiskFrame.Width / availableDiskCount) - IntervalWidth / 2;
+            // The forms and the gaps between them fill the frame. Example with 2 disks in the
+            // 1091-pixel frame: (1091 - 8) / 2 = 541 pixels wide, with forms at x = 0 and x = 549.
+            diskFormWidth = (availableDiskFrame.Width - IntervalWidth * (availableDiskCount - 1)) / availableDiskCount;
             CreateAvailableDiskForm();
         }
 
@@ -358,6 +358,14 @@ namespace VeldaNix
             int i = 0;
             ulong totalCapacity = 0;            
             int formPosiX = 0;
+            // The forms of the last refresh are released before the frame is emptied.
+            for (i = 0; i < 5; i++)
+            {
+                if (diskFormArray[i] != null)
+                {
+                    diskFormArray[i].Dispose();
+                }
+            }
             availableDiskFrame.Controls.Clear();
 
             for (i = 0; i < 5; i++)
@@ -503,9 +511,10 @@ namespace VeldaNix
             }
             else
             {
-                // In manual mode a level change drops all disk picks, so the user reselects disks
-                // for the new level.
+                // In manual mode a level change drops all disk picks and their count, so the user
+                // reselects disks for the new level.
                 ResetSelect();
+                manualSelectCount = 0;
             }
         }
 
@@ -571,11 +580,12 @@ namespace VeldaNix
             {
                 if (diskInfoForCreateRaid[i].selected)
                 {
-                    if (controllers[targetControllerIndex].Disk[i].Capacity < minSectorCount)
+                    if (controllers[targetControllerIndex].Disk[i].Capacity - 1 < minSectorCount)
                     {
                         // The stored value is one unit below the disk's capacity, so every member
-                        // gives up one unit. The 0x7fffffff start value only means that the first
-                        // selected disk always replaces it.
+                        // gives up one unit, and each disk is compared by that value. The
+                        // 0x7fffffff start value only means that the first selected disk always
+                        // replaces it.
                         minSectorCount = controllers[targetControllerIndex].Disk[i].Capacity - 1;
                     }
                     // In Large mode each member contributes its whole capacity minus one unit, and

@@ -197,9 +197,10 @@ namespace VeldaNix
             set
             {
                 // The incoming name must be at least 40 bytes. Trailing spaces are cut off before
-                // copying. An all-space name copies nothing.
+                // copying into the emptied buffer. An all-space name leaves it empty.
                 int stringLength = 40;
                 while (stringLength > 0 && value[stringLength - 1] == ' ') stringLength--;
+                Array.Clear(modelNameByteArray, 0, modelNameByteArray.Length);
                 Array.Copy(value, modelNameByteArray, stringLength);
                 // NUL bytes are removed and whitespace is trimmed after decoding.
                 modelNameString = System.Text.Encoding.UTF8.GetString(modelNameByteArray).Replace("\0", "").Trim();
@@ -285,6 +286,8 @@ namespace VeldaNix
                 progress.ShowDialog();
                 initForm.StartMonitor();
             }
+            // The worker has read the picked disks by now, so the dialog is released.
+            addSpareForm.Dispose();
         }
 
         private void manageGroupLabel_Click(object sender, EventArgs e)

@@ -38,6 +38,11 @@ namespace VeldaNix
         /// held before the last change, for the rebuild comparison.
         /// </summary>
         private DllDefine.Controller[] tempControllers = new DllDefine.Controller[DllDefine.Macro.MAX_CONTROLLER];
+        /// <summary>
+        /// Set by ProgressChanged when it is done with tempControllers and tempCount; DoWork waits
+        /// for it before it polls into them again.
+        /// </summary>
+        private System.Threading.AutoResetEvent progressHandled = new System.Threading.AutoResetEvent(false);
 
         private bool firstTimesMonitor = true;
         private int skip = -1;
@@ -165,10 +170,12 @@ namespace VeldaNix
                 else
                 {
                     // Only the DLL call runs on the worker thread. All comparison and form work
-                    // happens in ProgressChanged, which BackgroundWorker raises on the UI thread.
+                    // happens in ProgressChanged, which BackgroundWorker raises on the UI thread;
+                    // the next poll waits until it is done.
                     tempCount = RaidDllAPI.GetControllerList(tempControllers);
                     CommonFunction.SleepAllowBreak(2, ref backgroundWorker1);
                     backgroundWorker1.ReportProgress(0);
+                    progressHandled.WaitOne();
                 }
             }
         }
@@ -249,6 +256,7 @@ namespace VeldaNix
                     this.Show();
                 }
             }
+            progressHandled.Set();
         }
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -99,9 +99,10 @@ namespace VeldaNix.View
             {
                 return;
             }
-            // Integer width per disk. For example, with two disks, 654 / 2 - 4 = 323, and the
-            // second form starts at 323 + 8 = 331 and ends at 654.
-            diskFormWidth = ((availableDiskFrame.Width / availableDiskCount) - (IntervalWidth / 2));
+            // Integer width per disk, so that the forms and the gaps between them fill the panel.
+            // For example, with two disks, (654 - 8) / 2 = 323, and the second form starts at
+            // 323 + 8 = 331 and ends at 654.
+            diskFormWidth = ((availableDiskFrame.Width - IntervalWidth * (availableDiskCount - 1)) / availableDiskCount);
             this.CreateAvailableDiskForm();
         }
         private void cancelBtn_Click(object sender, EventArgs e)

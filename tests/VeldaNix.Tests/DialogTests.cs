@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using VeldaNix;
@@ -51,7 +52,9 @@ namespace VeldaNix.Tests
         [Fact]
         public void ARaid1MadeByHandFromTwoDisksKeepsItsPassword()
         {
-            using (Session session = new Session())
+            // Disk 3 is one unit smaller than disk 2: the members take its size.
+            string device = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "device.txt"));
+            using (Session session = new Session(device.Replace("SD1T0003 | 29802", "SD1T0003 | 29801")))
             {
                 CreateRaid(session,
                     Ui.In<CreateRaidForm>(dialog =>
@@ -66,7 +69,7 @@ namespace VeldaNix.Tests
                     }),
                     Ui.Answer(DialogResult.OK));
 
-                Assert.Contains("| 29801 | 1 | 1 | 3 | 1 | secret | 1:29801,2:29801 |", session.Device);
+                Assert.Contains("| 29800 | 1 | 1 | 3 | 1 | secret | 1:29800,2:29800 |", session.Device);
                 session.WaitForEvent("[Controller 1] Volume 1: RAID1 created");
             }
         }
@@ -95,9 +98,16 @@ namespace VeldaNix.Tests
                         Ui.Find<Button>(dialog, "createBtn").PerformClick();
                     }),
                     Ui.Answer(DialogResult.OK),
+                    Ui.In<CreateRaidForm>(dialog =>
+                    {
+                        // Another level drops the picked disks and their count.
+                        Ui.Find<RadioButton>(dialog, "raid0RadioBtn").PerformClick();
+                        Ui.Find<Button>(dialog, "createBtn").PerformClick();
+                    }),
+                    Ui.Answer(DialogResult.OK),
                     Ui.In<CreateRaidForm>(dialog => Ui.Find<Button>(dialog, "cancelBtn").PerformClick()));
 
-                Assert.Equal(new[] { LocalLanguage.TwoDiskOnlyString, LocalLanguage.PasswordExceed8CharString }, messages);
+                Assert.Equal(new[] { LocalLanguage.TwoDiskOnlyString, LocalLanguage.PasswordExceed8CharString, LocalLanguage.TwoDiskAtLeastString }, messages);
                 Assert.DoesNotContain("\nraid |", session.Device);
             }
         }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using VeldaNix;
 using Xunit;
@@ -44,6 +45,9 @@ namespace VeldaNix.Tests
                 session.WaitForEvent("[Controller 1]  Volume 1 RAID1–Rebuilding (Disk2: 89%)");
                 GroupForm group = session.Frame.Controls.OfType<GroupForm>().Single();
                 Assert.Contains("(Disk2: 89%)", group.Controls.Find("groupInfoLabel", true).Single().Text);
+                // A window busy for longer than a poll still sees every step.
+                Thread.Sleep(5000);
+                session.WaitForEvent("[Controller 1]  Volume 1 RAID1–Rebuilding (Disk2: 99%)");
                 session.WaitForEvent("[Controller 1] Volume 1: RAID1 rebuild done");
                 Assert.Contains("| 1 | 1 | 3 | 1 |", session.Device);
             }
