@@ -19,7 +19,7 @@ namespace VeldaNix
         ulong minSectorCount = 0x7fffffff;   //最小的sector數，形成RAID的大小不能大於最小的sector數。
         ulong largeModeSectorCount;   //large mode 使用的Sector數
         ulong raidSize;              //raid的大小
-        ulong adjustMinSzie;
+        ulong adjustMinSize;
         /// <summary>
         /// This value is shared: UpdateSelect writes it, the Advance button uses it as the trackbar
         /// maximum, and the trackbar lowers it.
@@ -744,12 +744,12 @@ namespace VeldaNix
 
         private void minCapacityTrackBar_Scroll(object sender, EventArgs e)
         {
-            adjustMinSzie =  (ulong) minCapacityTrackBar.Value;
-            minCapacityTextBox.Text = adjustMinSzie.ToString();
+            adjustMinSize =  (ulong) minCapacityTrackBar.Value;
+            minCapacityTextBox.Text = adjustMinSize.ToString();
 
-            if (adjustMinSzie != usedCapacityGB)
+            if (adjustMinSize != usedCapacityGB)
             {
-                usedCapacityGB = adjustMinSzie;
+                usedCapacityGB = adjustMinSize;
                 // This is the inverse of the conversion in UpdateSelect, and it rounds down at
                 // each step. Example: 31 GB × 1024³ = 33,285,996,544 bytes; / 512 = 65,011,712
                 // sectors; >> 16 = 992 units. The result is lower than the 1000 units that first

@@ -25,7 +25,7 @@ namespace VeldaNix
 
         bool isManagerRaid = false;
         DllDefine.Controller[] controllers = new DllDefine.Controller[8];
-        CommonFunction.DiskInfoForGUI[] diskInforForGUI = new CommonFunction.DiskInfoForGUI[5];
+        CommonFunction.DiskInfoForGUI[] diskInfoForGUI = new CommonFunction.DiskInfoForGUI[5];
 
         public ManagerRaidForm managerRaidForm;
         CommonFunction commonFunction = new CommonFunction();
@@ -107,7 +107,7 @@ namespace VeldaNix
             set
             {
                 // Exactly 5 elements are copied, one per disk port, so value must hold at least 5.
-                Array.Copy(value, diskInforForGUI, diskInforForGUI.Length);
+                Array.Copy(value, diskInfoForGUI, diskInfoForGUI.Length);
             }
         }
 
@@ -271,7 +271,7 @@ namespace VeldaNix
             addSpareForm.UpdateControllerIndex = targetControllerIndex;
             addSpareForm.UpdateControllerInfo = controllers[targetControllerIndex];
             addSpareForm.UpdateGroupIndex = targetGroupIndex;
-            addSpareForm.UpdateDiskInfoForGUI = diskInforForGUI;
+            addSpareForm.UpdateDiskInfoForGUI = diskInfoForGUI;
             DialogResult dr = addSpareForm.ShowDialog();
             
             if (dr == DialogResult.Yes)
@@ -296,7 +296,7 @@ namespace VeldaNix
             managerRaidForm.UpdateControllerIndex = targetControllerIndex;
             managerRaidForm.UpdateGroupIndex = targetGroupIndex;
             managerRaidForm.UpdateAllControllersInfo = controllers;
-            managerRaidForm.UpdateDiskInfoForGUI = diskInforForGUI;
+            managerRaidForm.UpdateDiskInfoForGUI = diskInfoForGUI;
             DialogResult dr = managerRaidForm.ShowDialog();
 
             if (DialogResult.Yes == dr)
@@ -477,15 +477,15 @@ namespace VeldaNix
         {
             int msec = 1000 * second;
             int step = 100;
-            int cnter = 0;
-            while (cnter < msec)
+            int elapsedMs = 0;
+            while (elapsedMs < msec)
             {
                 if (bw.CancellationPending)
                 {
                     break;
                 }
                 System.Threading.Thread.Sleep(step);
-                cnter = cnter + step;
+                elapsedMs = elapsedMs + step;
             }
         }
 

@@ -622,8 +622,8 @@ namespace VeldaNix
                                 // treated the same as a plain HDD.
                                 if (2 == prevController.Disk[prevDiskIndex].State[0])
                                 {
-                                    byte raidNull = prevController.Disk[prevDiskIndex].RAIDIndex[0];    //raid index
-                                    if ((byte)DllDefine.EnumRaidPortState.RaidStateNull == prevController.RAID[raidNull].PortState)
+                                    byte prevRaidIndex = prevController.Disk[prevDiskIndex].RAIDIndex[0];
+                                    if ((byte)DllDefine.EnumRaidPortState.RaidStateNull == prevController.RAID[prevRaidIndex].PortState)
                                         found = true;
                                 }
                                 break;
@@ -686,8 +686,8 @@ namespace VeldaNix
                     case DllDefine.EnumDiskPortType.DiskPortTypeRaid:
                         if (2 == currController.Disk[currDiskIndex].State[0])
                         {
-                            byte curRaidNull = currController.Disk[currDiskIndex].RAIDIndex[0];    //raid index
-                            if ((byte)DllDefine.EnumRaidPortState.RaidStateNull == currController.RAID[curRaidNull].PortState)
+                            byte currRaidIndex = currController.Disk[currDiskIndex].RAIDIndex[0];
+                            if ((byte)DllDefine.EnumRaidPortState.RaidStateNull == currController.RAID[currRaidIndex].PortState)
                             { found = true;}
                         }
                         break;

@@ -257,30 +257,30 @@ namespace VeldaNix.View
 
         private void RunAddSpare()
         {
-            int iter = 0;
-            int iter2 = 0;
+            int spareIndex = 0;
+            int slot = 0;
             int diskCount = 0;
 
             diskCount = this.manualSelectCount;
             if (diskCount < 1)
             {
-                Debug.WriteLine("[AddSpareForm][RunCreateRaid] select count < 1");
+                Debug.WriteLine("[AddSpareForm][RunAddSpare] select count < 1");
                 return;
             }
-            // One entry per selected disk. iter fills entries in slot order while iter2 scans all
-            // five slots.
+            // One entry per selected disk. spareIndex fills entries in slot order while slot scans
+            // all five slots.
             this.spareDiskInfo = new DllDefine.SPARE_DISK_INFO[diskCount];
-            for (iter2 = 0; iter2 < 5; iter2++)
+            for (slot = 0; slot < 5; slot++)
             {
-                if (this.diskInfoForGUI[iter2].selected)
+                if (this.diskInfoForGUI[slot].selected)
                 {
-                    this.spareDiskInfo[iter].EZBackupSupport = 0;
-                    this.spareDiskInfo[iter].SATAPage = 0;
-                    this.spareDiskInfo[iter].SATAPort = (Byte)this.diskInfoForGUI[iter2].diskIndex;
-                    this.spareDiskInfo[iter].PageSegBase = 0;
+                    this.spareDiskInfo[spareIndex].EZBackupSupport = 0;
+                    this.spareDiskInfo[spareIndex].SATAPage = 0;
+                    this.spareDiskInfo[spareIndex].SATAPort = (Byte)this.diskInfoForGUI[slot].diskIndex;
+                    this.spareDiskInfo[spareIndex].PageSegBase = 0;
                     // Every spare gets the size of the target group's first member.
-                    this.spareDiskInfo[iter].PageSize = raidPorts[targetGroupIndex].RAIDMember[0].SATASize;
-                    iter++;
+                    this.spareDiskInfo[spareIndex].PageSize = raidPorts[targetGroupIndex].RAIDMember[0].SATASize;
+                    spareIndex++;
                 }               
             }
         }
