@@ -29,18 +29,18 @@ namespace VeldaNix
 
         bool raidModeReady = false;//判斷選取的RAID模式
 
-        private DllDefine.Controller[] controllers = new DllDefine.Controller[8];
+        private DllDefine.Controller[] controllers = new DllDefine.Controller[DllDefine.Macro.MAX_CONTROLLER];
         /// <summary>
         /// There are 5 slots, one per port, and the index is the port number.
         /// </summary>
-        private CommonFunction.DiskInfoForGUI[] diskInfoForCreateRaid = new CommonFunction.DiskInfoForGUI[5];//準備給CreateRaid的DiskInfo
-        private DiskForm[] diskFormArray = new DiskForm[5];//儲存Disk面板的array
+        private CommonFunction.DiskInfoForGUI[] diskInfoForCreateRaid = new CommonFunction.DiskInfoForGUI[DllDefine.Macro.MAX_PORT];//準備給CreateRaid的DiskInfo
+        private DiskForm[] diskFormArray = new DiskForm[DllDefine.Macro.MAX_PORT];//儲存Disk面板的array
         private CommonFunction commonFunction = new CommonFunction();
 
         /// <summary>
         /// Only element 0 is filled; the caller reads it after DialogResult.OK.
         /// </summary>
-        public DllDefine.RaidVolume[] raidVolume = new DllDefine.RaidVolume[5];//RaidVolume类型数组
+        public DllDefine.RaidVolume[] raidVolume = new DllDefine.RaidVolume[DllDefine.Macro.MAX_RAID];//RaidVolume类型数组
         private RadioButton targetRaidRadioBtn = new RadioButton();
         private RadioButton targetSelectRadioBtn = new RadioButton();
 
@@ -359,7 +359,7 @@ namespace VeldaNix
             ulong totalCapacity = 0;            
             int formPosiX = 0;
             // The forms of the last refresh are released before the frame is emptied.
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if (diskFormArray[i] != null)
                 {
@@ -368,7 +368,7 @@ namespace VeldaNix
             }
             availableDiskFrame.Controls.Clear();
 
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 // Every slot gets a DiskForm, even for ports with no usable disk, so the loops
                 // over all 5 slots in ResetSelect, ResetAvailableDisk and UpdateSelect always find
@@ -476,7 +476,7 @@ namespace VeldaNix
         void ResetAvailableDisk()
         {
             int i = 0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 this.diskFormArray[i].BackColor = SystemColors.Control;
             }
@@ -521,7 +521,7 @@ namespace VeldaNix
         void ResetSelect()
         {
             ulong totalCapacity = 0;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 totalCapacity = commonFunction.GetDiskTotalCapacityGB(controllers[targetControllerIndex].Disk[i]);
                 diskInfoForCreateRaid[i].selected = false;
@@ -551,7 +551,7 @@ namespace VeldaNix
                 autoSelectCount = availableDiskCount;
             }
 
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if (diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.Pure ||
                     diskInfoForCreateRaid[i].diskType == (int)CommonFunction.EnumDiskTypeForGUI.SingleRaid ||
@@ -576,7 +576,7 @@ namespace VeldaNix
             this.minSectorCount = 0x7fffffff;
             this.largeModeSectorCount = 0;
             //找出最小sector
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if (diskInfoForCreateRaid[i].selected)
                 {
@@ -667,7 +667,7 @@ namespace VeldaNix
                 Debug.WriteLine("[CreateRaidForm][UpdateSelect] minSectorCount = 0");
                 return;
             }
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if (diskInfoForCreateRaid[i].selected )
                 {
@@ -770,7 +770,7 @@ namespace VeldaNix
             int j = 0;
             int selectedDisk= 0;
             byte RAIDMode = GetSelectRaidMode();
-            byte[] password = new byte[8];
+            byte[] password = new byte[DllDefine.PASSWORD_LEN];
             if (RAIDMode == 0xff)
             {
                 MessageBox.Show(View.LocalLanguage.SelectRaidModeString, "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -804,18 +804,18 @@ namespace VeldaNix
             // Clearing the array and allocating new member arrays leaves unused member slots and
             // unused password bytes at zero.
             Array.Clear(raidVolume, 0, raidVolume.Length);
-            this.raidVolume[0].MemberPort = new byte[5];
-            this.raidVolume[0].MemberPage = new byte[5];
-            this.raidVolume[0].MemberSize = new uint[5];
-            this.raidVolume[0].MemberSegBase = new uint[5];
-            this.raidVolume[0].Password = new byte[8];
+            this.raidVolume[0].MemberPort = new byte[DllDefine.MAX_DISK_IN_RAID];
+            this.raidVolume[0].MemberPage = new byte[DllDefine.MAX_DISK_IN_RAID];
+            this.raidVolume[0].MemberSize = new uint[DllDefine.MAX_DISK_IN_RAID];
+            this.raidVolume[0].MemberSegBase = new uint[DllDefine.MAX_DISK_IN_RAID];
+            this.raidVolume[0].Password = new byte[DllDefine.PASSWORD_LEN];
             this.raidVolume[0].RAIDLevel = RAIDMode;
             this.raidVolume[0].MemberCount = (byte)selectedDisk;
             this.raidVolume[0].RAIDCapacity = (uint)raidSize;
             j = 0;
             // Members are packed into slots 0 to count-1 in port order, and MemberPort records the
             // physical port of each slot.
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if (diskInfoForCreateRaid[i].selected)
                 {
@@ -839,7 +839,7 @@ namespace VeldaNix
             {
                 // The limit of 8 matches the 8-byte Password field. Encoding.ASCII writes one byte
                 // per character and turns non-ASCII characters into '?'.
-                if (passwordTextBox.TextLength > 8)
+                if (passwordTextBox.TextLength > DllDefine.PASSWORD_LEN)
                 {
                     MessageBox.Show(View.LocalLanguage.PasswordExceed8CharString, "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
@@ -873,39 +873,39 @@ namespace VeldaNix
         }
 
         /// <summary>
-        /// These codes are written into RAIDLevel. They follow button order, not RAID numbers:
-        /// Large is 2, Clone 4 and RAID10 6. 0xff means no level is checked.
+        /// These codes are written into RAIDLevel; Large mode is the JBOD level. 0xff means no
+        /// level is checked.
         /// </summary>
         byte GetSelectRaidMode()
         {
             byte ret = 0xff;
             if (raid0RadioBtn.Checked)
             {
-                return 0;
+                return (byte)DllDefine.EnumRaidPortLevel.RaidLevelR0;
             }
             if (raid1RadioBtn.Checked)
             {
-                return 1;
+                return (byte)DllDefine.EnumRaidPortLevel.RaidLevelR1;
             }
             if (largeRadioBtn.Checked)
             {
-                return 2;
+                return (byte)DllDefine.EnumRaidPortLevel.RaidLevelJBOD;
             }
             if (raid3RadioBtn.Checked)
             {
-                return 3;
+                return (byte)DllDefine.EnumRaidPortLevel.RaidLevelR3;
             }
             if (cloneRadioBtn.Checked)
             {
-                return 4;
+                return (byte)DllDefine.EnumRaidPortLevel.RaidLevelClone;
             }
             if (raid5RadioBtn.Checked)
             {
-                return 5;
+                return (byte)DllDefine.EnumRaidPortLevel.RaidLevelR5;
             }
             if (raid10RadioBtn.Checked)
             {
-                return 6;
+                return (byte)DllDefine.EnumRaidPortLevel.RaidLevelR10;
             }
             return ret;
         }
@@ -914,7 +914,7 @@ namespace VeldaNix
             int i = 0;
             int manualCount = 0;
 
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 // The selected flags are rebuilt from the disk forms on every click, so in manual
                 // mode the forms are the only record of which disks are picked.

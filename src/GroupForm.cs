@@ -13,7 +13,7 @@ namespace VeldaNix
     public class GroupForm : Form
     {
         string modelNameString = string.Empty;
-        byte[] modelNameByteArray = new byte[40];
+        byte[] modelNameByteArray = new byte[DllDefine.MODELNAME_LEN];
 
         string capacityString = string.Empty;
         string stateString = string.Empty;
@@ -24,8 +24,8 @@ namespace VeldaNix
         int targetControllerIndex = 0;
 
         bool isManagerRaid = false;
-        DllDefine.Controller[] controllers = new DllDefine.Controller[8];
-        CommonFunction.DiskInfoForGUI[] diskInfoForGUI = new CommonFunction.DiskInfoForGUI[5];
+        DllDefine.Controller[] controllers = new DllDefine.Controller[DllDefine.Macro.MAX_CONTROLLER];
+        CommonFunction.DiskInfoForGUI[] diskInfoForGUI = new CommonFunction.DiskInfoForGUI[DllDefine.Macro.MAX_PORT];
 
         public ManagerRaidForm managerRaidForm;
         CommonFunction commonFunction = new CommonFunction();
@@ -141,25 +141,25 @@ namespace VeldaNix
             {
                 switch (value)
                 {
-                    case 0: //Broken
+                    case (byte)DllDefine.EnumRaidPortState.RaidStateBroken:
                         stateString = View.LocalLanguage.BrokenString;
                         break;
-                    case 1: //Degraded
+                    case (byte)DllDefine.EnumRaidPortState.RaidStateDegrade:
                         stateString = View.LocalLanguage.DegradeString;
                         break;
-                    case 2: //Rebuilding
+                    case (byte)DllDefine.EnumRaidPortState.RaidStateRebuilding:
                         stateString = View.LocalLanguage.RebuildingString;
                         break;
-                    case 3: //Normal
+                    case (byte)DllDefine.EnumRaidPortState.RaidStateNormal:
                         stateString = View.LocalLanguage.NormalString;
                         break;
-                    case 4: //Demage
+                    case (byte)DllDefine.EnumRaidPortState.RaidStateDamage:
                         stateString = "Demage";
                         break;
-                    case 5: //Expansion
+                    case (byte)DllDefine.EnumRaidPortState.RaidStateExpansion:
                         stateString = "Expansion";
                         break;
-                    case 6: // Backup
+                    case (byte)DllDefine.EnumRaidPortState.RaidStateBackup:
                         stateString = "Backup";
                         break;
                     default:
@@ -172,7 +172,7 @@ namespace VeldaNix
 
                 // The warning icon is hidden only for Normal (3). Degraded and Rebuilding show the
                 // alert icon, and every other value, unknown ones included, shows the error icon.
-                if (value == 3)
+                if (value == (byte)DllDefine.EnumRaidPortState.RaidStateNormal)
                 {
                     warnIconLabel.Hide();
                 }
@@ -181,7 +181,8 @@ namespace VeldaNix
                     warnIconLabel.Show();
                 }
 
-                if ((value == 1) || (value == 2))
+                if ((value == (byte)DllDefine.EnumRaidPortState.RaidStateDegrade) ||
+                    (value == (byte)DllDefine.EnumRaidPortState.RaidStateRebuilding))
                 {
                     warnIconLabel.Image = Resources.icon_noti_alart;
                 }
@@ -198,7 +199,7 @@ namespace VeldaNix
             {
                 // The incoming name must be at least 40 bytes. Trailing spaces are cut off before
                 // copying into the emptied buffer. An all-space name leaves it empty.
-                int stringLength = 40;
+                int stringLength = DllDefine.MODELNAME_LEN;
                 while (stringLength > 0 && value[stringLength - 1] == ' ') stringLength--;
                 Array.Clear(modelNameByteArray, 0, modelNameByteArray.Length);
                 Array.Copy(value, modelNameByteArray, stringLength);
@@ -498,7 +499,7 @@ namespace VeldaNix
             int i = 0;
             int count = 0;
             count = 0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if ((diskInfoForGUI[i].diskType == (int)EnumDiskTypeForGUI.Pure)
                     || (diskInfoForGUI[i].diskType == (int)EnumDiskTypeForGUI.SingleRaid)
@@ -520,12 +521,13 @@ namespace VeldaNix
             int i = 0;
             byte count = 0;
             count = 0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 DllDefine.DiskPort disk = disks[i];
-                if ((1 == disk.PortType) || (2 == disk.PortType))
+                if (((byte)DllDefine.EnumDiskPortType.DiskPortTypeHdd == disk.PortType) ||
+                    ((byte)DllDefine.EnumDiskPortType.DiskPortTypeRaid == disk.PortType))
                 {
-                    if (0 != disk.State[0])
+                    if ((byte)DllDefine.EnumDiskPortState.DiskPortStateNull != disk.State[0])
                     {
                         count++;
                     }
@@ -535,9 +537,10 @@ namespace VeldaNix
         }
         public bool IsExistDisk(DllDefine.DiskPort disk)
         {
-            if ((1 == disk.PortType) || (2 == disk.PortType))
+            if (((byte)DllDefine.EnumDiskPortType.DiskPortTypeHdd == disk.PortType) ||
+                ((byte)DllDefine.EnumDiskPortType.DiskPortTypeRaid == disk.PortType))
             {
-                if (0 != disk.State[0])
+                if ((byte)DllDefine.EnumDiskPortState.DiskPortStateNull != disk.State[0])
                 {
                     return true;
                 }
@@ -552,7 +555,7 @@ namespace VeldaNix
             int i = 0;
             byte count = 0;
             count = 0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 DllDefine.RaidPort raid = raids[i];
                 if (raid.PortState == 1)
@@ -597,7 +600,7 @@ namespace VeldaNix
             // The serial is cloned because Array.Reverse below works in place and would otherwise
             // reorder raid.SerialNumber itself.
             byte[] raidSerialNumber = raid.SerialNumber == null ? null : (byte[])raid.SerialNumber.Clone();
-            if (disk.PortType != 2)
+            if (disk.PortType != (byte)DllDefine.EnumDiskPortType.DiskPortTypeRaid)
             {
                 return false;
             }
@@ -605,7 +608,7 @@ namespace VeldaNix
             // A disk whose first state is not 3 belongs to the group when its own RAID index
             // equals raidIndex. Otherwise the group is matched by name and serial number, with the
             // serial checked in stored and in reversed byte order.
-            if ((disk.State[0] != 3) && (disk.RAIDIndex[0] == (byte)raidIndex))
+            if ((disk.State[0] != (byte)DllDefine.EnumDiskPortState.DiskPortStateSpare) && (disk.RAIDIndex[0] == (byte)raidIndex))
             {
                 return true;
             }
@@ -638,7 +641,7 @@ namespace VeldaNix
         {
             for (int i = 0; i < raidPorts.Length; i++)
             {
-                if ((0 != raidPorts[i].PortState) && diskPort.RAIDSerialNumberPage0.SequenceEqual(raidPorts[i].SerialNumber) && diskPort.RAIDNamePage0.SequenceEqual(raidPorts[i].ModelName))
+                if (((byte)DllDefine.EnumRaidPortState.RaidStateNull != raidPorts[i].PortState) && diskPort.RAIDSerialNumberPage0.SequenceEqual(raidPorts[i].SerialNumber) && diskPort.RAIDNamePage0.SequenceEqual(raidPorts[i].ModelName))
                 {
                     raidIndex = i;
                     return true;
@@ -699,11 +702,12 @@ namespace VeldaNix
         public void ClassifyDiskForGUI(DllDefine.DiskPort[] diskPorts, DllDefine.RaidPort[] raidPorts, ref DiskInfoForGUI[] diskInfoForGUI)
         {
             int i = 0; int j = 0; byte raidIndex = 0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 // Ports of type 6 or 7 are skipped entirely, so their entries, including
                 // diskIndex, keep whatever the caller's array already held.
-                if ((diskPorts[i].PortType == 7) || (diskPorts[i].PortType == 6))
+                if ((diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeHost) ||
+                    (diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeOff))
                 {
                     continue;
                 }
@@ -714,19 +718,23 @@ namespace VeldaNix
                     // Port types 0, 1 and 2 with first state 0, 2 or 3 are sorted into roles here.
                     // Anything else is Bad when the port type or state is 4, and Other in all
                     // remaining cases.
-                    if ((diskPorts[i].PortType == 1) || (diskPorts[i].PortType == 2) || (diskPorts[i].PortType == 0))
+                    if ((diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeHdd) ||
+                        (diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeRaid) ||
+                        (diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeNull))
                     {
-                        if ((diskPorts[i].State[0] == 2) || (diskPorts[i].State[0] == 3) || (diskPorts[i].State[0] == 0))
+                        if ((diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateHookPm) ||
+                            (diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateSpare) ||
+                            (diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateNull))
                         {
-                            if (diskPorts[i].PortType == 2)
+                            if (diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeRaid)
                             {
                                 // An index of 5 or more is not a slot number, so the group is
                                 // found by name and serial. If several groups match, the last one
                                 // wins. If none match, diskType and groupIndex keep their earlier
                                 // values.
-                                if (diskPorts[i].RAIDIndex[0] >= 5)
+                                if (diskPorts[i].RAIDIndex[0] >= DllDefine.Macro.MAX_RAID)
                                 {
-                                    for (j = 0; j < 5; j++)
+                                    for (j = 0; j < DllDefine.Macro.MAX_RAID; j++)
                                     {
                                         if (IsExistRaid(raidPorts[j]) && IsSameGroup(diskPorts[i], raidPorts[j], j))
                                         {
@@ -737,9 +745,9 @@ namespace VeldaNix
                                 }
                                 else
                                 {
-                                    if (diskPorts[i].State[0] == 3)
+                                    if (diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateSpare)
                                     {
-                                        for (j = 0; j < 5; j++)
+                                        for (j = 0; j < DllDefine.Macro.MAX_RAID; j++)
                                         {
                                             if (IsExistRaid(raidPorts[j]) && IsSameGroup(diskPorts[i], raidPorts[j], j))
                                             {
@@ -762,7 +770,7 @@ namespace VeldaNix
                                             diskInfoForGUI[i].diskType = (byte)EnumDiskTypeForGUI.Raid;
                                             diskInfoForGUI[i].groupIndex = diskPorts[i].RAIDIndex[0];
 
-                                            if (diskPorts[i].State[0] == 3)
+                                            if (diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateSpare)
                                             {
                                                 diskInfoForGUI[i].diskType = (byte)EnumDiskTypeForGUI.LocalSpare;
                                                 diskInfoForGUI[i].groupIndex = diskPorts[i].RAIDIndex[0];
@@ -771,9 +779,9 @@ namespace VeldaNix
                                     }
                                 }
                             }
-                            else if (diskPorts[i].PortType == 1)
+                            else if (diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeHdd)
                             {
-                                if (diskPorts[i].State[0] == 3)
+                                if (diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateSpare)
                                 {
                                     // On an unassigned port (type 1), state 3 marks a global
                                     // spare.
@@ -792,7 +800,8 @@ namespace VeldaNix
                         }
                         else
                         {
-                            if ((diskPorts[i].PortType == 4) || (diskPorts[i].State[0] == 4))
+                            if ((diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeBad) ||
+                                (diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateBad))
                             {
                                 diskInfoForGUI[i].diskType = (byte)EnumDiskTypeForGUI.Bad;
                             }
@@ -805,7 +814,8 @@ namespace VeldaNix
                     }
                     else
                     {
-                        if ((diskPorts[i].PortType == 4) || (diskPorts[i].State[0] == 4))
+                        if ((diskPorts[i].PortType == (byte)DllDefine.EnumDiskPortType.DiskPortTypeBad) ||
+                            (diskPorts[i].State[0] == (byte)DllDefine.EnumDiskPortState.DiskPortStateBad))
                         {
                             diskInfoForGUI[i].diskType = (byte)EnumDiskTypeForGUI.Bad;
                         }

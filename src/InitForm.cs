@@ -618,9 +618,9 @@ namespace VeldaNix
                                 found = true;
                                 break;
                             case DllDefine.EnumDiskPortType.DiskPortTypeRaid:
-                                // State value 2 on a RAID-type disk whose array slot is null is
+                                // The HookPm state on a RAID-type disk whose array slot is null is
                                 // treated the same as a plain HDD.
-                                if (2 == prevController.Disk[prevDiskIndex].State[0])
+                                if ((byte)DllDefine.EnumDiskPortState.DiskPortStateHookPm == prevController.Disk[prevDiskIndex].State[0])
                                 {
                                     byte prevRaidIndex = prevController.Disk[prevDiskIndex].RAIDIndex[0];
                                     if ((byte)DllDefine.EnumRaidPortState.RaidStateNull == prevController.RAID[prevRaidIndex].PortState)
@@ -676,7 +676,7 @@ namespace VeldaNix
             {
                 found = false;
                 // This mirrors the created check. A disk that is now a plain HDD, or a RAID-type
-                // disk with state value 2 whose array slot is null, is looked up among disks that
+                // disk in the HookPm state whose array slot is null, is looked up among disks that
                 // were online members of a live array.
                 switch ((DllDefine.EnumDiskPortType)currController.Disk[currDiskIndex].PortType)
                 {
@@ -684,7 +684,7 @@ namespace VeldaNix
                         found = true;
                         break;
                     case DllDefine.EnumDiskPortType.DiskPortTypeRaid:
-                        if (2 == currController.Disk[currDiskIndex].State[0])
+                        if ((byte)DllDefine.EnumDiskPortState.DiskPortStateHookPm == currController.Disk[currDiskIndex].State[0])
                         {
                             byte currRaidIndex = currController.Disk[currDiskIndex].RAIDIndex[0];
                             if ((byte)DllDefine.EnumRaidPortState.RaidStateNull == currController.RAID[currRaidIndex].PortState)
@@ -785,7 +785,7 @@ namespace VeldaNix
                         // A RAID level 1 array with four members has its Capacity halved before
                         // the percentage is taken. Example: Capacity 2000 and MarkLevel 300 give
                         // capacity 1000 and 30 percent. With two members, the same values give 15.
-                        if (currControllers[controller].RAID[raid].RAIDLevel == 1 && currControllers[controller].RAID[raid].RAIDMemberCount == 4)
+                        if (currControllers[controller].RAID[raid].RAIDLevel == (byte)DllDefine.EnumRaidPortLevel.RaidLevelR1 && currControllers[controller].RAID[raid].RAIDMemberCount == 4)
                             capacity = currControllers[controller].RAID[raid].Capacity / 2;
                         else
                             capacity = currControllers[controller].RAID[raid].Capacity;
@@ -940,9 +940,10 @@ namespace VeldaNix
                     {
                         DllDefine.DiskPort currDisk = currControllers[controllerIndex].Disk[diskIndex];
 
-                        // A local spare here is a disk with state 3 and port type 2 whose decoded
-                        // page-0 RAID name equals the array's decoded model name.
-                        if (3 != currDisk.State[0] || 2 != currDisk.PortType
+                        // A local spare here is a disk in the Spare state with the LocalSpare port
+                        // type whose decoded page-0 RAID name equals the array's decoded model name.
+                        if ((byte)DllDefine.EnumDiskPortState.DiskPortStateSpare != currDisk.State[0]
+                            || (byte)DllDefine.EnumDiskPortType.DiskPortTypeLocalSpare != currDisk.PortType
                             || false == Equals(Encoding.UTF8.GetString(currDisk.RAIDNamePage0), Encoding.UTF8.GetString(currRaid.ModelName)))
                             continue;
 

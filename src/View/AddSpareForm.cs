@@ -14,16 +14,16 @@ namespace VeldaNix.View
         /// Five slots per controller. Every loop here walks indices 0 to 4 and uses the slot index
         /// as the disk number.
         /// </summary>
-        public DllDefine.DiskPort[] diskPorts = new DllDefine.DiskPort[5];
-        private DllDefine.RaidPort[] raidPorts = new DllDefine.RaidPort[5];
+        public DllDefine.DiskPort[] diskPorts = new DllDefine.DiskPort[DllDefine.Macro.MAX_PORT];
+        private DllDefine.RaidPort[] raidPorts = new DllDefine.RaidPort[DllDefine.Macro.MAX_RAID];
         private int diskFormWidth;
         private int IntervalWidth = 8;
         private int targetControllerIndex;
         private int targetGroupIndex;
         private int manualSelectCount;
         private int availableDiskCount;
-        private CommonFunction.DiskInfoForGUI[] diskInfoForGUI = new CommonFunction.DiskInfoForGUI[5];
-        private DiskForm[] diskFormArray = new DiskForm[5];
+        private CommonFunction.DiskInfoForGUI[] diskInfoForGUI = new CommonFunction.DiskInfoForGUI[DllDefine.Macro.MAX_PORT];
+        private DiskForm[] diskFormArray = new DiskForm[DllDefine.Macro.MAX_PORT];
         public DllDefine.SPARE_DISK_INFO[] spareDiskInfo;
         private CommonFunction commonFunction = new CommonFunction();
         private DllDefine.Controller controller;
@@ -115,17 +115,17 @@ namespace VeldaNix.View
             UInt64 capacity = 0;
             int x = 0;
             this.availableDiskFrame.Controls.Clear();
-            for (index = 0; index < 5; index++)
+            for (index = 0; index < DllDefine.Macro.MAX_PORT; index++)
             {
                 // Unavailable slots get an empty DiskForm, so UpdateManualSelect and UpdateSelect
                 // can read every slot without a null check.
                 diskFormArray[index] = new DiskForm();
 
                 capacity = 0;
-                // Only slots of disk type 3, 4 or 5 get a visible form.
-                if (diskInfoForGUI[index].diskType == 5 ||
-                    diskInfoForGUI[index].diskType == 4 ||
-                    diskInfoForGUI[index].diskType == 3)
+                // Only Pure, SingleRaid and GlobalSpare slots get a visible form.
+                if (diskInfoForGUI[index].diskType == (int)CommonFunction.EnumDiskTypeForGUI.Pure ||
+                    diskInfoForGUI[index].diskType == (int)CommonFunction.EnumDiskTypeForGUI.SingleRaid ||
+                    diskInfoForGUI[index].diskType == (int)CommonFunction.EnumDiskTypeForGUI.GlobalSpare)
                 {
                     capacity = commonFunction.GetDiskTotalCapacityGB(controller.Disk[index]);
                     DiskForm item = new DiskForm();
@@ -211,7 +211,7 @@ namespace VeldaNix.View
         {
             int i = 0;
             int count = 0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 this.diskInfoForGUI[i].selected = false;
                 if (this.diskFormArray[i].manualSelect)
@@ -227,7 +227,7 @@ namespace VeldaNix.View
         {
             UInt64 capacity = 0;
             UInt64 groupCapacity = 0;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if (diskInfoForGUI[i].selected)
                 {
@@ -270,7 +270,7 @@ namespace VeldaNix.View
             // One entry per selected disk. spareIndex fills entries in slot order while slot scans
             // all five slots.
             this.spareDiskInfo = new DllDefine.SPARE_DISK_INFO[diskCount];
-            for (slot = 0; slot < 5; slot++)
+            for (slot = 0; slot < DllDefine.Macro.MAX_PORT; slot++)
             {
                 if (this.diskInfoForGUI[slot].selected)
                 {
