@@ -878,7 +878,6 @@ namespace VeldaNix
         /// </summary>
         byte GetSelectRaidMode()
         {
-            byte ret = 0xff;
             if (raid0RadioBtn.Checked)
             {
                 return (byte)DllDefine.EnumRaidPortLevel.RaidLevelR0;
@@ -907,7 +906,7 @@ namespace VeldaNix
             {
                 return (byte)DllDefine.EnumRaidPortLevel.RaidLevelR10;
             }
-            return ret;
+            return 0xff;
         }
         public void UpdateManualSelect()
         {

@@ -251,8 +251,7 @@ namespace VeldaNix
                 return;
             }
 
-            DllDefine.SPARE_DISK_INFO[] spareDisk;
-            spareDisk = addSpareForm.spareDiskInfo;
+            DllDefine.SPARE_DISK_INFO[] spareDisk = addSpareForm.spareDiskInfo;
             // The spare count is narrowed to a byte.
             RaidDllAPI.AddSpareDisk((byte)targetControllerIndex, (byte)spareDisk.Length, (byte)targetGroupIndex, spareDisk);
             if (!initForm.WaitRelink(controllers))
@@ -282,7 +281,7 @@ namespace VeldaNix
                 // added.
                 initForm.StopMonitor();
                 this.backgroundWorker2.RunWorkerAsync();
-                progress.status = string.Format("{0}", View.LocalLanguage.AddSpareDiskString);
+                progress.status = View.LocalLanguage.AddSpareDiskString;
                 progress.sleepMs = 100;
                 progress.ShowDialog();
                 initForm.StartMonitor();
@@ -498,7 +497,6 @@ namespace VeldaNix
         {
             int i = 0;
             int count = 0;
-            count = 0;
             for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 if ((diskInfoForGUI[i].diskType == (int)EnumDiskTypeForGUI.Pure)
@@ -520,7 +518,6 @@ namespace VeldaNix
         {
             int i = 0;
             byte count = 0;
-            count = 0;
             for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 DllDefine.DiskPort disk = disks[i];
@@ -554,7 +551,6 @@ namespace VeldaNix
         {
             int i = 0;
             byte count = 0;
-            count = 0;
             for (i = 0; i < DllDefine.Macro.MAX_PORT; i++)
             {
                 DllDefine.RaidPort raid = raids[i];
@@ -670,16 +666,14 @@ namespace VeldaNix
         }
         public ulong GetDiskTotalCapacityGB(DllDefine.DiskPort disk)
         {
-            ulong capacity = 0;
             // The cast to ulong comes before the shift, so the shift and the multiply by sector
             // size are done in 64 bits.
-            capacity = ((((ulong)disk.Capacity << 16) + disk.CapacityOffset) * disk.SectorSize);
+            ulong capacity = ((((ulong)disk.Capacity << 16) + disk.CapacityOffset) * disk.SectorSize);
             return capacity / 1024 / 1024 / 1024;//To GB unit
         }
         public ulong GetGroupCapacityGB(DllDefine.RaidPort raid, uint sectorSize)
         {
-            ulong capacity = 0;
-            capacity = ((((ulong)raid.Capacity << 16) + raid.CapacityOffset) * sectorSize);
+            ulong capacity = ((((ulong)raid.Capacity << 16) + raid.CapacityOffset) * sectorSize);
             return capacity / 1024 / 1024 / 1024;//To GB unit
         }
         /// <summary>
@@ -713,7 +707,7 @@ namespace VeldaNix
                 }
                 else
                 {
-                    diskInfoForGUI[i].diskIndex = (byte)i;
+                    diskInfoForGUI[i].diskIndex = i;
 
                     // Port types 0, 1 and 2 with first state 0, 2 or 3 are sorted into roles here.
                     // Anything else is Bad when the port type or state is 4, and Other in all

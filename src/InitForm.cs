@@ -475,7 +475,7 @@ namespace VeldaNix
                     // Each current controller is paired with every previous controller, not only
                     // the one at the same index. The detectors then match arrays and disks by
                     // model name and serial number, and log under the current controller's index.
-                    if (RaidDllAPI.CompareRaid(prevControllers[prevControllerIndex].RAID, currControllers[currControllerIndex].RAID, (UInt32)DllDefine.Macro.MAX_RAID) != 0)
+                    if (RaidDllAPI.CompareRaid(prevControllers[prevControllerIndex].RAID, currControllers[currControllerIndex].RAID, DllDefine.Macro.MAX_RAID) != 0)
                     {
                         DetectRaidStatusDiff(currControllerIndex, currControllers[currControllerIndex], prevControllers[prevControllerIndex]);
                         DecideCreatedRaidEvent(currControllerIndex, currControllers[currControllerIndex], prevControllers[prevControllerIndex]);
@@ -862,7 +862,7 @@ namespace VeldaNix
                         }
 
                         // disk size calculate
-                        sizebyte = (((UInt64)currDisk.Capacity << 16) + (UInt64)currDisk.CapacityOffset) * (UInt64)currDisk.SectorSize;
+                        sizebyte = (((UInt64)currDisk.Capacity << 16) + currDisk.CapacityOffset) * currDisk.SectorSize;
 
                         sw1.WriteLine("--DiskIndex[{0}]", diskIndex);
                         sw1.WriteLine("-----ModelName          {0}", Encoding.UTF8.GetString(currDisk.ModelName));
@@ -896,7 +896,7 @@ namespace VeldaNix
 
 
                     // raid size calculate
-                    sizebyte = (((UInt64)currRaid.Capacity << 16) + (UInt64)currRaid.CapacityOffset) * (UInt64)currControllers[controllerIndex].SectorSize;
+                    sizebyte = (((UInt64)currRaid.Capacity << 16) + currRaid.CapacityOffset) * currControllers[controllerIndex].SectorSize;
 
                     sw1.WriteLine("--RaidIndex[{0}]", raidIndex);
                     sw1.WriteLine("-----ModelName          {0}", Encoding.UTF8.GetString(currRaid.ModelName).Replace("\0", "").Trim());
@@ -916,7 +916,7 @@ namespace VeldaNix
                         if (currRaid.RAIDMember[memberIndex].Ready == 1)
                         {
                             // disk size calculate
-                            raidsizebyte = (((UInt64)currRaid.RAIDMember[memberIndex].Capacity << 16) + (UInt64)currRaid.RAIDMember[memberIndex].CapacityOffset) * (UInt64)currControllers[controllerIndex].SectorSize;
+                            raidsizebyte = (((UInt64)currRaid.RAIDMember[memberIndex].Capacity << 16) + currRaid.RAIDMember[memberIndex].CapacityOffset) * currControllers[controllerIndex].SectorSize;
 
                             sw1.WriteLine("-----RAIDMember[{0}]", memberIndex);
                             sw1.WriteLine("--------Ready           {0}", currRaid.RAIDMember[memberIndex].Ready);
@@ -948,7 +948,7 @@ namespace VeldaNix
                             continue;
 
                         // disk size calculate
-                        sizebyte = (((UInt64)currDisk.Capacity << 16) + (UInt64)currDisk.CapacityOffset) * (UInt64)currDisk.SectorSize;
+                        sizebyte = (((UInt64)currDisk.Capacity << 16) + currDisk.CapacityOffset) * currDisk.SectorSize;
                         // calc rebuildsize (32MB * capacity of MB)
                         raidsizebyte = (UInt64)currDisk.Capacity * 32 * 1024 * 1024;
 

@@ -259,9 +259,7 @@ namespace VeldaNix.View
         {
             int spareIndex = 0;
             int slot = 0;
-            int diskCount = 0;
-
-            diskCount = this.manualSelectCount;
+            int diskCount = this.manualSelectCount;
             if (diskCount < 1)
             {
                 Debug.WriteLine("[AddSpareForm][RunAddSpare] select count < 1");
